@@ -2,7 +2,6 @@ using System.Windows;
 using System.ComponentModel;
 
 
-using Infragistics.Collections;
 using System.Windows.Media.Animation;
 
 namespace Infragistics.Controls.Timelines

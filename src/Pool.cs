@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-using Infragistics.Collections;
 
 namespace Infragistics.Controls.Timelines
 {
@@ -244,6 +243,8 @@ namespace Infragistics.Controls.Timelines
 					}
 				}
 			}
+
+			ActiveEntries = remaningUsedEntries;
 		}
 
 		#endregion RemoveUnused

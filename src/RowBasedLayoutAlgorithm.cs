@@ -199,7 +199,7 @@ namespace Infragistics.Controls.Timelines
 			double[] rowTops = new double[rowHeights.Count];
 
 			// set the row top's
-			if (TitlesPanel.Position == EventTitleLayoutPosition.Top)
+			if (TitlesPanel.Position == Position.TopOrLeft)
 			{
 				double top = 0;
 				for (int i = 0; i < rowHeights.Count; i++)

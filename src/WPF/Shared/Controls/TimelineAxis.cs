@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
-using Infragistics.Shared;
 using System.Windows.Media;
 using System.Windows.Data;
 using System.ComponentModel.Design;

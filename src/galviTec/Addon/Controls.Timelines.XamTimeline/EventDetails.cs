@@ -43,7 +43,7 @@ namespace Infragistics.Controls.Timelines
 				Point thumbPoint = axis.GetThumbLocation();
 				Panel panel;
 				double y;
-				if (this.EventEntry.Series.Position == TimelinePosition.TopOrLeft)
+				if (this.EventEntry.Series.Position == Position.TopOrLeft)
 				{
 					panel = this.Axis.Timeline.Scene.TitlesPanelTopOrLeft;
 					y = thumbPoint.Y - panel.ActualHeight;
@@ -107,7 +107,7 @@ namespace Infragistics.Controls.Timelines
 			{
 				this.Style = entry.Series.EventDetailsStyle;
 			}
-			else if (entry.Series.Position ==  TimelinePosition.TopOrLeft)
+			else if (entry.Series.Position ==  Position.TopOrLeft)
 			{
 				if (entry.Series.Timeline.EventDetailsTopStyle != null)
 				{

@@ -91,7 +91,7 @@ namespace Infragistics.Controls.Timelines
 			{
 				this.Style = entry.Series.EventSpanStyle;
 			}
-			else if (entry.Series.Position == TimelinePosition.TopOrLeft)
+			else if (entry.Series.Position == Position.TopOrLeft)
 			{
 				if (entry.Series.Timeline.EventSpanTopStyle != null)
 				{

@@ -128,7 +128,7 @@ namespace Infragistics.Controls.Timelines
 			{
 				this.Style = entry.Series.EventTitleStyle;
 			}
-			else if (entry.Series.Position == TimelinePosition.TopOrLeft)
+			else if (entry.Series.Position == Position.TopOrLeft)
 			{
 				if (entry.Series.Timeline.EventTitleTopStyle != null)
 				{

@@ -342,7 +342,7 @@ namespace Infragistics.Controls.Timelines
 		private EventEntry AddItemTitle(EventEntry entry, TimelineSeries series, object fastItem, double time)
 		{
 			// we do have a title
-			if (series.Position == TimelinePosition.TopOrLeft)
+			if (series.Position == Position.TopOrLeft)
 			{
 				// check if we can add title
 				if (CheckIfTitlePossible(this.TopTitlesValues, time - this.TitlesInterval, time))
@@ -428,7 +428,7 @@ namespace Infragistics.Controls.Timelines
 								info.Start = time;
 								info.End = endTime;
 
-								if (series.Position == TimelinePosition.TopOrLeft)
+								if (series.Position == Position.TopOrLeft)
 								{
 									topInfos.Add(info);
 								}
@@ -456,7 +456,7 @@ namespace Infragistics.Controls.Timelines
 									info.Start = entry.TimeValue;
 									info.End = entry.EndTimeValue;
 
-									if (series.Position == TimelinePosition.TopOrLeft)
+									if (series.Position == Position.TopOrLeft)
 									{
 										topInfos.Add(info);
 									}
