@@ -3,14 +3,28 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+
+// The look of the zoombar stands in Themes/Generic.xaml of this assembly.
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
 
 namespace Infragistics.Windows.Resizing
 {
 	/// <summary>
 	/// A zoombar: its <see cref="Range"/> is the part of [0, 1] shown, and every change of it raises <see cref="ZoomChanged"/>.
+	/// The range is marked by a thumb over the <see cref="HorizontalPreviewContent"/>: dragging the thumb scrolls it, and the
+	/// mouse wheel zooms it in and out.
 	/// </summary>
+	[TemplatePart(Name = RangeCanvasElementName, Type = typeof(Canvas))]
+	[TemplatePart(Name = RangeThumbElementName, Type = typeof(Thumb))]
 	public class XamZoombar : Control
 	{
+		private const string RangeCanvasElementName = "RangeCanvasElement";
+		private const string RangeThumbElementName = "RangeThumbElement";
+		private const double MinimumScale = 0.01;
+		private const double WheelZoomFactor = 0.8;
+
 		/// <summary>
 		/// Identifies the <see cref="HorizontalPreviewContent"/> dependency property.
 		/// </summary>
@@ -22,8 +36,12 @@ namespace Infragistics.Windows.Resizing
 		/// <summary>
 		/// Initializes a new instance of the <see cref="XamZoombar"/> class.
 		/// </summary>
+		private Canvas _rangeCanvas;
+		private Thumb _rangeThumb;
+
 		public XamZoombar()
 		{
+			this.DefaultStyleKey = typeof(XamZoombar);
 			_range = new ZoombarRange(this);
 		}
 
@@ -49,8 +67,79 @@ namespace Infragistics.Windows.Resizing
 			get { return _range; }
 		}
 
+		public override void OnApplyTemplate()
+		{
+			base.OnApplyTemplate();
+
+			if (_rangeCanvas != null)
+			{
+				_rangeCanvas.SizeChanged -= this.RangeCanvas_SizeChanged;
+			}
+			if (_rangeThumb != null)
+			{
+				_rangeThumb.DragDelta -= this.RangeThumb_DragDelta;
+			}
+
+			_rangeCanvas = this.GetTemplateChild(RangeCanvasElementName) as Canvas;
+			_rangeThumb = this.GetTemplateChild(RangeThumbElementName) as Thumb;
+
+			if (_rangeCanvas != null)
+			{
+				_rangeCanvas.SizeChanged += this.RangeCanvas_SizeChanged;
+			}
+			if (_rangeThumb != null)
+			{
+				_rangeThumb.DragDelta += this.RangeThumb_DragDelta;
+			}
+			this.ArrangeThumb();
+		}
+
+		protected override void OnMouseWheel(MouseWheelEventArgs e)
+		{
+			base.OnMouseWheel(e);
+
+			double scale = _range.Scale * (e.Delta > 0 ? WheelZoomFactor : 1 / WheelZoomFactor);
+			scale = Math.Max(MinimumScale, Math.Min(1, scale));
+			double minimum = (_range.Minimum + _range.Maximum - scale) / 2;
+			this.MoveRange(minimum, scale);
+			e.Handled = true;
+		}
+
+		private void RangeThumb_DragDelta(object sender, DragDeltaEventArgs e)
+		{
+			if (_rangeCanvas.ActualWidth > 0)
+			{
+				this.MoveRange(_range.Minimum + e.HorizontalChange / _rangeCanvas.ActualWidth, _range.Scale);
+			}
+		}
+
+		private void RangeCanvas_SizeChanged(object sender, SizeChangedEventArgs e)
+		{
+			this.ArrangeThumb();
+		}
+
+		private void MoveRange(double minimum, double scale)
+		{
+			minimum = Math.Max(0, Math.Min(1 - scale, minimum));
+			_range.Set(minimum, minimum + scale);
+		}
+
+		private void ArrangeThumb()
+		{
+			if (_rangeCanvas == null || _rangeThumb == null)
+			{
+				return;
+			}
+
+			Canvas.SetLeft(_rangeThumb, _range.Minimum * _rangeCanvas.ActualWidth);
+			_rangeThumb.Width = _range.Scale * _rangeCanvas.ActualWidth;
+			_rangeThumb.Height = _rangeCanvas.ActualHeight;
+		}
+
 		internal void OnRangeChanged()
 		{
+			this.ArrangeThumb();
+
 			EventHandler<ZoomChangedEventArgs> handler = this.ZoomChanged;
 			if (handler != null)
 			{
