@@ -32,13 +32,12 @@ namespace Infragistics.Windows.Resizing
 			typeof(object), typeof(XamZoombar), new PropertyMetadata(null));
 
 		private readonly ZoombarRange _range;
+		private Canvas _rangeCanvas;
+		private Thumb _rangeThumb;
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="XamZoombar"/> class.
 		/// </summary>
-		private Canvas _rangeCanvas;
-		private Thumb _rangeThumb;
-
 		public XamZoombar()
 		{
 			this.DefaultStyleKey = typeof(XamZoombar);
@@ -107,10 +106,7 @@ namespace Infragistics.Windows.Resizing
 
 		private void RangeThumb_DragDelta(object sender, DragDeltaEventArgs e)
 		{
-			if (_rangeCanvas.ActualWidth > 0)
-			{
-				this.MoveRange(_range.Minimum + e.HorizontalChange / _rangeCanvas.ActualWidth, _range.Scale);
-			}
+			this.MoveRange(_range.Minimum + e.HorizontalChange / _rangeCanvas.ActualWidth, _range.Scale);
 		}
 
 		private void RangeCanvas_SizeChanged(object sender, SizeChangedEventArgs e)
