@@ -109,6 +109,11 @@ namespace Infragistics
 			{
 				collection.CollectionChanged -= this.ItemsSource_CollectionChanged;
 			}
+			this.UnwatchItems();
+		}
+
+		private void UnwatchItems()
+		{
 			foreach (INotifyPropertyChanged item in this.NotifyingItems())
 			{
 				item.PropertyChanged -= this.Item_PropertyChanged;
@@ -117,11 +122,6 @@ namespace Infragistics
 
 		private void Reload()
 		{
-			foreach (INotifyPropertyChanged item in this.NotifyingItems())
-			{
-				item.PropertyChanged -= this.Item_PropertyChanged;
-			}
-
 			_items.Clear();
 			if (_itemsSource != null)
 			{
@@ -162,6 +162,7 @@ namespace Infragistics
 		{
 			this.OnDispatcher(() =>
 			{
+				this.UnwatchItems();
 				this.Reload();
 				switch (e.Action)
 				{
