@@ -226,17 +226,18 @@ namespace Infragistics.Controls.Timelines
             string[] mappings = DataMapping.Split(new char[] { ';' });
             _bindColumns = new string[mappings.Length];
             _bindProperties = new string[mappings.Length];
+            _bindParams = new Dictionary<string, string>();
 
             if (mappings.Length == 1)
             {
                 // for a shortcut we allow the first mapping to not be specified
-                // however the Value column is only allowed to be implied in
+                // however the Time column is only allowed to be implied in
                 // this one case
                 string[] one = mappings[0].Split(new char[] { '=' });
                 if (one.Length == 1)
                 {
                     one = new string[2];
-                    one[0] = "Value";
+                    one[0] = "Time";
                     one[1] = mappings[0];
                 }
                 else if (one.Length != 2)
@@ -245,12 +246,8 @@ namespace Infragistics.Controls.Timelines
                 }
                 _bindProperties[0] = one[0].Trim();
                 _bindColumns[0] = one[1].Trim();
+                _bindParams.Add(_bindProperties[0], _bindColumns[0]);
                 return;
-            }
-
-            if(_bindParams == null)
-            {
-                _bindParams = new Dictionary<string, string>();
             }
 
             for (int i = 0; i < mappings.Length; i++)
@@ -371,7 +368,7 @@ namespace Infragistics.Controls.Timelines
 
         private void FastItemsSource_ItemsSourceChanged(object sender, FastItemsSourceEventArgs e)
         {
-            if (Timeline != null)
+            if (Timeline != null && Timeline.Axis != null && Timeline.Axis.AxisPane != null)
             {
                 Timeline.Axis.AxisPane.Clear();
             }
@@ -422,6 +419,7 @@ namespace Infragistics.Controls.Timelines
                     {
                         value = FastTimeColumn[e.Position];
                     }
+                    double startValue = value;
                     if (FastDurationColumn != null)
                     {
                         value += FastDurationColumn[e.Position];
@@ -430,7 +428,7 @@ namespace Infragistics.Controls.Timelines
                     // update the max and min
                     // if we are not currently null
                     _fastSourceMaxValue = Math.Max(_fastSourceMaxValue, value);
-                    _fastSourceMinValue = Math.Min(_fastSourceMinValue, value);
+                    _fastSourceMinValue = Math.Min(_fastSourceMinValue, startValue);
                     break;
                 case FastItemsSourceEventAction.Remove:
                 case FastItemsSourceEventAction.Replace:

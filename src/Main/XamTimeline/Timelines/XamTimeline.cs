@@ -193,6 +193,10 @@ namespace Infragistics.Controls.Timelines
             if (newValue != null)
             {
                 newValue.Timeline = this;
+                foreach (TimelineSeries series in newValue)
+                {
+                    series.Timeline = this;
+                }
                 AddSeriesToVisualTree(newValue);
                 newValue.CollectionChanged += new NotifyCollectionChangedEventHandler(Series_CollectionChanged);
             }
