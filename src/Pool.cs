@@ -216,7 +216,8 @@ namespace Infragistics.Controls.Timelines
 
 			foreach (TimelineSeries series in UsedSeriesItems.Keys)
 			{
-				var dictionary = new Dictionary<object, EventEntry>(ActiveEntries[series]);
+				var activeMode = ActiveEntries[series];
+				var dictionary = UsedSeriesItems[series].Where(activeMode.ContainsKey).ToDictionary(item => item, item => activeMode[item]);
 
 				remaningUsedEntries.Add(series, dictionary);
 			}
@@ -227,7 +228,7 @@ namespace Infragistics.Controls.Timelines
 
 				if (remaningUsedEntries.ContainsKey(series) == false)
 				{
-					var dictionary = new Dictionary<object, EventEntry>(activeMode);
+					var dictionary = UsedPreviewAxisItems[series].Where(activeMode.ContainsKey).ToDictionary(item => item, item => activeMode[item]);
 					remaningUsedEntries.Add(series, dictionary);
 				}
 				else
