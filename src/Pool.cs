@@ -227,20 +227,15 @@ namespace Infragistics.Controls.Timelines
 				var activeMode = ActiveEntries[series];
 
 				if (remaningUsedEntries.ContainsKey(series) == false)
-				{
-					var dictionary = UsedPreviewAxisItems[series].Where(activeMode.ContainsKey).ToDictionary(item => item, item => activeMode[item]);
-					remaningUsedEntries.Add(series, dictionary);
-				}
-				else
-				{
-					var dictionary = remaningUsedEntries[series];
+					remaningUsedEntries.Add(series, new Dictionary<object, EventEntry>());
 
-					foreach (var item in UsedPreviewAxisItems[series])
+				var dictionary = remaningUsedEntries[series];
+
+				foreach (var item in UsedPreviewAxisItems[series])
+				{
+					if (!dictionary.ContainsKey(item) && activeMode.ContainsKey(item))
 					{
-						if (!dictionary.ContainsKey(item) && activeMode.ContainsKey(item))
-						{
-							dictionary.Add(item, activeMode[item]);
-						}
+						dictionary.Add(item, activeMode[item]);
 					}
 				}
 			}
