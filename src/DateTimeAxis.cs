@@ -764,9 +764,9 @@ namespace Infragistics.Controls.Timelines
 					double stripeUnitWidth = next - time;
 
 					//The stripe may be shifted by its unit offset
-					double atartPositionOffset = stripeTransitionWidth * stripeGroup.UnitOffset;
+					double startPositionOffset = stripeTransitionWidth * stripeGroup.UnitOffset;
 
-					position += atartPositionOffset;
+					position += startPositionOffset;
 
 					stripeTransitionWidth = stripeTransitionWidth * (stripeWidth);
 

@@ -212,24 +212,24 @@ namespace Infragistics.Controls.Timelines
 
 		public void RemoveUnused()
 		{
-			Dictionary<TimelineSeries, Dictionary<object, EventEntry>> remaningUsedEntries = new Dictionary<TimelineSeries, Dictionary<object, EventEntry>>();
+			Dictionary<TimelineSeries, Dictionary<object, EventEntry>> remainingUsedEntries = new Dictionary<TimelineSeries, Dictionary<object, EventEntry>>();
 
 			foreach (TimelineSeries series in UsedSeriesItems.Keys)
 			{
 				var activeMode = ActiveEntries[series];
 				var dictionary = UsedSeriesItems[series].Where(activeMode.ContainsKey).ToDictionary(item => item, item => activeMode[item]);
 
-				remaningUsedEntries.Add(series, dictionary);
+				remainingUsedEntries.Add(series, dictionary);
 			}
 
 			foreach (TimelineSeries series in UsedPreviewAxisItems.Keys)
 			{
 				var activeMode = ActiveEntries[series];
 
-				if (remaningUsedEntries.ContainsKey(series) == false)
-					remaningUsedEntries.Add(series, new Dictionary<object, EventEntry>());
+				if (remainingUsedEntries.ContainsKey(series) == false)
+					remainingUsedEntries.Add(series, new Dictionary<object, EventEntry>());
 
-				var dictionary = remaningUsedEntries[series];
+				var dictionary = remainingUsedEntries[series];
 
 				foreach (var item in UsedPreviewAxisItems[series])
 				{
@@ -240,7 +240,7 @@ namespace Infragistics.Controls.Timelines
 				}
 			}
 
-			ActiveEntries = remaningUsedEntries;
+			ActiveEntries = remainingUsedEntries;
 		}
 
 		#endregion RemoveUnused
@@ -262,14 +262,14 @@ namespace Infragistics.Controls.Timelines
 
 		#endregion ClearUsedSeriesItems
 
-		#region ClearUsedPreviewAxisitems
+		#region ClearUsedPreviewAxisItems
 
-		public void ClearUsedPreviewAxisitems()
+		public void ClearUsedPreviewAxisItems()
 		{
 			UsedPreviewAxisItems.Clear();
 		}
 
-		#endregion // ClearUsedPreviewAxisitems
+		#endregion // ClearUsedPreviewAxisItems
 
 		#region Clear
 

@@ -354,7 +354,7 @@ namespace Infragistics.Controls.Timelines
 
 			this.VisibleEntries = new List<EventEntry>();
 			if ( null != this.Timeline.Series )
-				this.Timeline.Series.Pool.ClearUsedPreviewAxisitems();
+				this.Timeline.Series.Pool.ClearUsedPreviewAxisItems();
 
 			this.AddItemPoints();
 			this.AddItemSpans();

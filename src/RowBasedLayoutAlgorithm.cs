@@ -106,7 +106,7 @@ namespace Infragistics.Controls.Timelines
 
 			// set the row positions
 
-			SetRowPositioins(window);
+			SetRowPositions(window);
 
 			// place the elements
 			PlaceElements();
@@ -194,7 +194,7 @@ namespace Infragistics.Controls.Timelines
 		}
 
 
-		private void SetRowPositioins(Rect window)
+		private void SetRowPositions(Rect window)
 		{
 			double[] rowTops = new double[rowHeights.Count];
 

@@ -540,30 +540,30 @@ namespace Infragistics.Controls.Timelines
             return Convert.ToDouble(item.GetType().GetProperty(BindParams["Duration"]).GetValue(item, null), CultureInfoHelper.CultureToUse);
         }
 
-        #region InnerVisiblity Property
+        #region InnerVisibility Property
 
-        static readonly DependencyProperty InnerVisiblityProperty = DependencyProperty.Register(
-            "InnerVisiblity", typeof(Visibility), typeof(TimelineSeries),
-            new PropertyMetadata(OnInnerVisiblityChanged));
+        static readonly DependencyProperty InnerVisibilityProperty = DependencyProperty.Register(
+            "InnerVisibility", typeof(Visibility), typeof(TimelineSeries),
+            new PropertyMetadata(OnInnerVisibilityChanged));
 
-        Visibility InnerVisiblity
+        Visibility InnerVisibility
         {
             get
             {
-                return (Visibility)GetValue(InnerVisiblityProperty);
+                return (Visibility)GetValue(InnerVisibilityProperty);
             }
             set
             {
-                SetValue(InnerVisiblityProperty, value);
+                SetValue(InnerVisibilityProperty, value);
             }
         }
 
-        static void OnInnerVisiblityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        static void OnInnerVisibilityChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ((TimelineSeries)d).OnInnerVisiblityChanged((Visibility)e.OldValue, (Visibility)e.NewValue);
+            ((TimelineSeries)d).OnInnerVisibilityChanged((Visibility)e.OldValue, (Visibility)e.NewValue);
         }
 
-        void OnInnerVisiblityChanged(Visibility oldValue, Visibility newValue)
+        void OnInnerVisibilityChanged(Visibility oldValue, Visibility newValue)
         {
             if (this.Timeline != null)
             {
@@ -575,7 +575,7 @@ namespace Infragistics.Controls.Timelines
             }
         }
 
-        #endregion // InnerVisiblity Property
+        #endregion // InnerVisibility Property
 
         internal IList<EventEntry> GetEntries(double time)
         {
@@ -837,7 +837,7 @@ namespace Infragistics.Controls.Timelines
 			// Bind the inner visiblity to the outer visibility to enforce 
 			// the fact that property changes on TimelineSeries shouldn't 
 			// affect the underlying shape elements
-			this.SetBinding(InnerVisiblityProperty, new Binding("Visibility") { Source = this });
+			this.SetBinding(InnerVisibilityProperty, new Binding("Visibility") { Source = this });
             this.Loaded += new RoutedEventHandler(this.TimelineSeries_Loaded);
             this.Unloaded += new RoutedEventHandler(this.TimelineSeries_Unloaded);
         }

@@ -104,7 +104,7 @@ namespace Infragistics.Controls.Timelines
             if (Initialized)
             {
                 ValidateData();
-                if (!ExceptionOccured)
+                if (!ExceptionOccurred)
                 {
                     if (this.Scene != null)
                     {
@@ -700,9 +700,9 @@ namespace Infragistics.Controls.Timelines
         }        
 		#endregion MessageControl Collection
 		
-		#region ExceptionOccured
+		#region ExceptionOccurred
 
-		internal bool ExceptionOccured
+		internal bool ExceptionOccurred
         {
             get
             {
@@ -714,7 +714,7 @@ namespace Infragistics.Controls.Timelines
             }
         }       
 
-		#endregion ExceptionOccured
+		#endregion ExceptionOccurred
 		#endregion Private Properties Collection
 
 		#region Methods
@@ -723,7 +723,7 @@ namespace Infragistics.Controls.Timelines
 
 		internal void ErrorMessage(Exception e)
         {
-            this.ExceptionOccured = true;
+            this.ExceptionOccurred = true;
             if (this.MessageControl != null)
             {
                 this.MessageControl.Visibility = Visibility.Visible;
@@ -733,7 +733,7 @@ namespace Infragistics.Controls.Timelines
 
         internal void ClearWarnings()
         {
-            ExceptionOccured = false;
+            ExceptionOccurred = false;
             if (this.MessageControl != null)
             {
                 this.MessageControl.Visibility = Visibility.Collapsed;
@@ -762,12 +762,12 @@ namespace Infragistics.Controls.Timelines
         /// </remarks>
         internal void ArrangeDetails()
         {
-            if (ExceptionOccured)
+            if (ExceptionOccurred)
             {
                 return;
             }
             IList<EventEntry> entries = GetEntries(this.Axis.SelectedTimeValue);
-            this.Scene.ArrangeDetailses(entries);
+            this.Scene.ArrangeDetails(entries);
         }
 
 		internal void ArrangeElements()
@@ -784,7 +784,7 @@ namespace Infragistics.Controls.Timelines
                 return;
             }
             ValidateData();
-            if (ExceptionOccured)
+            if (ExceptionOccurred)
             {
                 return;
             }

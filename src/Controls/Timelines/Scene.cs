@@ -212,7 +212,7 @@ namespace Infragistics.Controls.Timelines
 
 		internal void ArrangeElements()
 		{
-			if (Timeline == null || Timeline.ExceptionOccured || Axis == null) { return; }
+			if (Timeline == null || Timeline.ExceptionOccurred || Axis == null) { return; }
 
 			//reset active entries in all series since we will recreate all the generated content which
 			//supports that active status
@@ -277,7 +277,7 @@ namespace Infragistics.Controls.Timelines
 			}
 		}
 
-		internal void ArrangeDetailses(IList<EventEntry> entries)
+		internal void ArrangeDetails(IList<EventEntry> entries)
 		{
 			if (ActualWidth == 0 || ActualHeight == 0 ||
 				DetailsCanvas == null)
