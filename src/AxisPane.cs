@@ -205,25 +205,25 @@ namespace Infragistics.Controls.Timelines
 					{
 						continue;
 					}
-					Mark mt;
-					bool found = _minorTickmarks.TryGetValue(value, out mt);
+					Mark tickMark;
+					bool found = _minorTickmarks.TryGetValue(value, out tickMark);
 					if (found)
 					{
-						this.TickMarksPanel.Children.Add(mt);
+						this.TickMarksPanel.Children.Add(tickMark);
 						if (this.Axis.MinorTickMarkStyle != null)
 						{
-							mt.Style = this.Axis.MinorTickMarkStyle;
+							tickMark.Style = this.Axis.MinorTickMarkStyle;
 						}
 						continue;
 					}
-					mt = new Mark();
+					tickMark = new Mark();
 					if (this.Axis.MinorTickMarkStyle != null)
 					{
-						mt.Style = this.Axis.MinorTickMarkStyle;
+						tickMark.Style = this.Axis.MinorTickMarkStyle;
 					}
-					mt.MarkValue = value;
-					this.TickMarksPanel.Children.Add(mt);
-					_minorTickmarks[value] = mt;
+					tickMark.MarkValue = value;
+					this.TickMarksPanel.Children.Add(tickMark);
+					_minorTickmarks[value] = tickMark;
 
 				}
 			}
@@ -238,25 +238,25 @@ namespace Infragistics.Controls.Timelines
 						continue;
 					}
 
-					Mark mt;
-					bool found = _majorTickmarks.TryGetValue(value, out mt);
+					Mark tickMark;
+					bool found = _majorTickmarks.TryGetValue(value, out tickMark);
 					if (found)
 					{
-						this.TickMarksPanel.Children.Add(mt);
+						this.TickMarksPanel.Children.Add(tickMark);
 						if (this.Axis.MajorTickMarkStyle != null)
 						{
-							mt.Style = this.Axis.MajorTickMarkStyle;
+							tickMark.Style = this.Axis.MajorTickMarkStyle;
 						}
 						continue;
 					}
-					mt = new Mark();
+					tickMark = new Mark();
 					if (this.Axis.MajorTickMarkStyle != null)
 					{
-						mt.Style = this.Axis.MajorTickMarkStyle;
+						tickMark.Style = this.Axis.MajorTickMarkStyle;
 					}
-					mt.MarkValue = value;
-					this.TickMarksPanel.Children.Add(mt);
-					_majorTickmarks[value] = mt;
+					tickMark.MarkValue = value;
+					this.TickMarksPanel.Children.Add(tickMark);
+					_majorTickmarks[value] = tickMark;
 				}
 			}
 		}
@@ -284,26 +284,26 @@ namespace Infragistics.Controls.Timelines
 				{
 					textValue = DateTimeHelper.FromDouble(value);
 				}
-				AxisLabel al;
-				bool labelFound = _labels.TryGetValue(value, out al);
+				AxisLabel label;
+				bool labelFound = _labels.TryGetValue(value, out label);
 				if (labelFound)
 				{
-					this.Axis.SetLabelProperties(al, textValue);
-					this.LabelsPanel.Children.Add(al);
+					this.Axis.SetLabelProperties(label, textValue);
+					this.LabelsPanel.Children.Add(label);
 					continue;
 				}
-				al = new AxisLabel();
-				this.Axis.SetLabelProperties(al, textValue);
-				al.LabelValue = value;
-				this.LabelsPanel.Children.Add(al);
-				_labels[value] = al;
+				label = new AxisLabel();
+				this.Axis.SetLabelProperties(label, textValue);
+				label.LabelValue = value;
+				this.LabelsPanel.Children.Add(label);
+				_labels[value] = label;
 			}
 		}
 
 		private void DrawAxisEntries()
 		{
 			IEnumerable<EventEntry> entries = this.Axis.VisibleEntries;
-			List<EventControl> newJustCreated = new List<EventControl>();
+			List<EventControl> createdControls = new List<EventControl>();
 			List<EventControl> eventControls = new List<EventControl>();
 			bool isNewCreated;
 			if (this.IsPreviewAxis)
@@ -315,7 +315,7 @@ namespace Infragistics.Controls.Timelines
 					{
 						if (isNewCreated)
 						{
-							newJustCreated.Add(eventControl);
+							createdControls.Add(eventControl);
 						}
 						eventControls.Add(eventControl);
 					}
@@ -331,7 +331,7 @@ namespace Infragistics.Controls.Timelines
 					{
 						if (isNewCreated)
 						{
-							newJustCreated.Add(eventControl);
+							createdControls.Add(eventControl);
 						}
 						eventControls.Add(eventControl);
 					}

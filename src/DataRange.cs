@@ -167,11 +167,11 @@ namespace Infragistics.Controls.Timelines
 			if ( ! this.HasData || ! range.HasData )
 				return false;
 
-			Func<DataRange, DataRange, bool> inters = ( leftRange, rightRange ) =>
+			Func<DataRange, DataRange, bool> intersects = ( leftRange, rightRange ) =>
 				rightRange.Minimum <= leftRange.Maximum && rightRange.Minimum >= leftRange.Minimum
 				|| leftRange.Minimum <= rightRange.Maximum && leftRange.Minimum >= rightRange.Minimum;
 
-			return inters( this, range ) || inters( range, this );
+			return intersects( this, range ) || intersects( range, this );
         }
         #endregion //Area
         #endregion //Internal Types

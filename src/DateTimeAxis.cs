@@ -282,10 +282,10 @@ namespace Infragistics.Controls.Timelines
 
 		private double CalculateDateTimeInterval(double minimum, double maximum, out DateTimeUnitType type)
 		{
-			DateTime maxDate = DateTimeHelper.FromDouble(minimum);
-			DateTime minDate = DateTimeHelper.FromDouble(maximum);
+			DateTime minDate = DateTimeHelper.FromDouble(minimum);
+			DateTime maxDate = DateTimeHelper.FromDouble(maximum);
 
-			TimeSpan span = minDate.Subtract(maxDate);
+			TimeSpan span = maxDate.Subtract(minDate);
 			double minWidth = 64.0 / 10.0;
 
 			double divideFactor = Math.Max(1, ActualWidth) / (2000.0 / minWidth);
@@ -519,7 +519,7 @@ namespace Infragistics.Controls.Timelines
 
 			double nextPosition = current;
 
-			DateTime maxDate = DateTimeHelper.FromDouble(current);
+			DateTime date = DateTimeHelper.FromDouble(current);
 			TimeSpan nextSpan = new TimeSpan(0);
 			switch (intervalType)
 			{
@@ -542,27 +542,27 @@ namespace Infragistics.Controls.Timelines
 					nextSpan = TimeSpan.FromDays(7 * interval);
 					break;
 				case DateTimeUnitType.Months:
-					bool isEOM = false;
-					if (maxDate.Day == DateTime.DaysInMonth(maxDate.Year, maxDate.Month))
+					bool isEndOfMonth = false;
+					if (date.Day == DateTime.DaysInMonth(date.Year, date.Month))
 					{
-						isEOM = true;
+						isEndOfMonth = true;
 					}
-					int daysInMonth = DateTime.DaysInMonth(maxDate.Year, maxDate.Month);
-					maxDate = maxDate.AddMonths((int)Math.Floor(interval));
+					int daysInMonth = DateTime.DaysInMonth(date.Year, date.Month);
+					date = date.AddMonths((int)Math.Floor(interval));
 					nextSpan = TimeSpan.FromDays(daysInMonth * (interval - Math.Floor(interval)));
-					if (isEOM && nextSpan.Ticks == 0)
+					if (isEndOfMonth && nextSpan.Ticks == 0)
 					{
-						daysInMonth = DateTime.DaysInMonth(maxDate.Year, maxDate.Month);
-						maxDate = maxDate.AddDays(daysInMonth - maxDate.Day);
+						daysInMonth = DateTime.DaysInMonth(date.Year, date.Month);
+						date = date.AddDays(daysInMonth - date.Day);
 					}
 					break;
 				case DateTimeUnitType.Years:
-					maxDate = maxDate.AddYears((int)Math.Floor(interval));
+					date = date.AddYears((int)Math.Floor(interval));
 					nextSpan = TimeSpan.FromDays(365 * (interval - Math.Floor(interval)));
 					break;
 			}
 
-			nextPosition = DateTimeHelper.ToDouble(maxDate.Add(nextSpan));
+			nextPosition = DateTimeHelper.ToDouble(date.Add(nextSpan));
 
 			//Graphs have interval alignment set to true so we want the spike values to align with the next interval.
 			//For example, if the interval was a month (Jan, Feb, Mar), and a data point was Jan 2, 2007, we want the data point

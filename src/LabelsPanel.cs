@@ -80,9 +80,9 @@ namespace Infragistics.Controls.Timelines
 
 			double xPos = 0;
 
-			double eventWidth = 0;
+			double labelWidth = 0;
 
-			double eventHeight = 0;
+			double labelHeight = 0;
 
 			double labelEndPos = 0;
 
@@ -98,17 +98,17 @@ namespace Infragistics.Controls.Timelines
 			// Iterate through all the children
 			foreach (AxisLabel child in this.Children)
 			{
-				eventWidth = child.DesiredSize.Width;
-				eventHeight = child.DesiredSize.Height;
+				labelWidth = child.DesiredSize.Width;
+				labelHeight = child.DesiredSize.Height;
 
-				xPos = axis.GetWindowBasedPosition(child.LabelValue) - eventWidth / 2.0;
+				xPos = axis.GetWindowBasedPosition(child.LabelValue) - labelWidth / 2.0;
 
-				labelEndPos = xPos + eventWidth;
+				labelEndPos = xPos + labelWidth;
 
 				if (xPos > lastLabelEndPos && labelEndPos <= finalSize.Width)
 				{
 					// Arrange the child on the panel
-					child.Arrange(new Rect(xPos, yPos, eventWidth, eventHeight));
+					child.Arrange(new Rect(xPos, yPos, labelWidth, labelHeight));
 					lastLabelEndPos = labelEndPos;
 				}
 				else

@@ -125,16 +125,16 @@ namespace Infragistics.Controls.Timelines
         /// <returns></returns>
         protected override double DetermineAutoInterval(double minimum, double maximum)
         {
-            Func<double, double> Exponent = x => (Math.Ceiling(Math.Log(x, 10.0)));
-            Func<double, double> FirstDigit = x => (x / Math.Pow(10.0, Exponent(x) - 1.0));
+            Func<double, double> exponent = x => (Math.Ceiling(Math.Log(x, 10.0)));
+            Func<double, double> firstDigitOf = x => (x / Math.Pow(10.0, exponent(x) - 1.0));
             double minimumGap = 6.4;
             double minInterval = Math.Max(1, this.ActualWidth) / 200 * minimumGap;
             double range = Math.Abs(minimum - maximum);
-            double unit = Math.Pow(10.0, Exponent(range));
+            double unit = Math.Pow(10.0, exponent(range));
             double oldUnit = unit;
             while (true)
             {
-                int firstDigit = (int)FirstDigit(unit);
+                int firstDigit = (int)firstDigitOf(unit);
                 if (firstDigit == 5)
                 {
                     unit = RemoveNoiseFromDoubleMath(unit / 2.5);
@@ -179,16 +179,16 @@ namespace Infragistics.Controls.Timelines
 
         internal override IEnumerable<double> GetIntervals(double interval)
         {
-            List<double> list = new List<double>();
+            List<double> intervals = new List<double>();
             if (this.SizeInPixels == 0.0)
             {
-                return list;
+                return intervals;
             }
-            double maxRange = Math.Max(100.0, this.SizeInPixels / 5);
-            int i = 0;
+            double maxIntervals = Math.Max(100.0, this.SizeInPixels / 5);
+            int totalIntervals = 0;
             for (double d = this.InternalMinimum; d <= this.InternalMaximum; d = RemoveNoiseFromDoubleMath(d + interval))
             {
-                if (i++ > maxRange)
+                if (totalIntervals++ > maxIntervals)
                 {
                     ArgumentException error = new ArgumentException(SR.GetString("Error_NumericTimeAxis_Intervals"));
                     if (this.Timeline == null)
@@ -198,9 +198,9 @@ namespace Infragistics.Controls.Timelines
                     this.Timeline.ErrorMessage(error);
                     break;
                 }
-                list.Add(d);
+                intervals.Add(d);
             }
-            return list;
+            return intervals;
         }
 
         private static double GetNextPosition(double current, bool forward, bool alignToInterval, double interval)
@@ -262,22 +262,22 @@ namespace Infragistics.Controls.Timelines
         internal override void DrawStripes()
         {
             this.Timeline.Scene.StripesPanel.Children.Clear();
-            double bkOffset = this.GetWindowBasedPosition(0);
+            double zeroPosition = this.GetWindowBasedPosition(0);
             foreach (StripeGroup stripeGroup in this.Stripes)
             {
-                double minSize;
+                double stripeWidth;
                 if (double.IsNaN(stripeGroup.Width) || stripeGroup.Width == 0)
                 {
-                    minSize = this.ActualUnit;
+                    stripeWidth = this.ActualUnit;
                 }
                 else
                 {
-                    minSize = stripeGroup.Width;
+                    stripeWidth = stripeGroup.Width;
                 }
-                double xOffset = Math.Abs(this.GetWindowBasedPosition(minSize) - bkOffset);
-                foreach (double intervalI in this.GetStripeIntervals(stripeGroup))
+                double xOffset = Math.Abs(this.GetWindowBasedPosition(stripeWidth) - zeroPosition);
+                foreach (double stripeStart in this.GetStripeIntervals(stripeGroup))
                 {
-                    double interval = intervalI + stripeGroup.UnitOffset;
+                    double interval = stripeStart + stripeGroup.UnitOffset;
                     if (this.GetWindowBasedPosition(interval) + xOffset < 0)
                     {
                         continue;
@@ -286,17 +286,17 @@ namespace Infragistics.Controls.Timelines
                     {
                         continue;
                     }
-                    Stripe removableRectangle = new Stripe();
-                    removableRectangle.StripeValue = interval;
-                    removableRectangle.ActualUnit = minSize;
-                    removableRectangle.Fill = stripeGroup.Fill;
-                    removableRectangle.Stroke = stripeGroup.Stroke;
-                    removableRectangle.StrokeThickness = stripeGroup.StrokeThickness;
+                    Stripe stripe = new Stripe();
+                    stripe.StripeValue = interval;
+                    stripe.ActualUnit = stripeWidth;
+                    stripe.Fill = stripeGroup.Fill;
+                    stripe.Stroke = stripeGroup.Stroke;
+                    stripe.StrokeThickness = stripeGroup.StrokeThickness;
                     if (stripeGroup.Style != null)
                     {
-                        removableRectangle.Style = stripeGroup.Style;
+                        stripe.Style = stripeGroup.Style;
                     }
-                    this.Timeline.Scene.StripesPanel.Children.Add(removableRectangle);
+                    this.Timeline.Scene.StripesPanel.Children.Add(stripe);
                 }
             }
         }

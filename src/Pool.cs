@@ -120,18 +120,18 @@ namespace Infragistics.Controls.Timelines
 
 
 			// Make sure used series items reflects that.
-			List<object> usedMode;
+			List<object> usedItems;
 
 			if (UsedSeriesItems.ContainsKey(series) == true)
-				usedMode = UsedSeriesItems[series];
+				usedItems = UsedSeriesItems[series];
 			else
 			{
-				usedMode = new List<object>();
-				UsedSeriesItems.Add(series, usedMode);
+				usedItems = new List<object>();
+				UsedSeriesItems.Add(series, usedItems);
 			}
 
-			if (false == usedMode.Contains(item))
-				usedMode.Add(item);
+			if (false == usedItems.Contains(item))
+				usedItems.Add(item);
 		}
 
 		public void AddPreviewAxisEntry(TimelineSeries series, object item, EventEntry entry)
@@ -152,18 +152,18 @@ namespace Infragistics.Controls.Timelines
 
 
 			// special case where we can't remove the item because it is used in preview axis
-			List<object> usedMode;
+			List<object> usedItems;
 
 			if (UsedPreviewAxisItems.ContainsKey(series) == true)
-				usedMode = UsedPreviewAxisItems[series];
+				usedItems = UsedPreviewAxisItems[series];
 			else
 			{
-				usedMode = new List<object>();
-				UsedPreviewAxisItems.Add(series, usedMode);
+				usedItems = new List<object>();
+				UsedPreviewAxisItems.Add(series, usedItems);
 			}
 
-			if (false == usedMode.Contains(item))
-				usedMode.Add(item);
+			if (false == usedItems.Contains(item))
+				usedItems.Add(item);
 		}
 
 		#endregion AddSeriesEntry
@@ -186,23 +186,23 @@ namespace Infragistics.Controls.Timelines
 			// clear the cached used items
 			if (UsedSeriesItems.ContainsKey(series) == true)
 			{
-				List<object> usedMode = UsedSeriesItems[series];
+				List<object> usedItems = UsedSeriesItems[series];
 
-				if (usedMode.Contains(item) == true)
-					usedMode.Remove(item);
+				if (usedItems.Contains(item) == true)
+					usedItems.Remove(item);
 
-				if (usedMode.Count == 0)
+				if (usedItems.Count == 0)
 					UsedSeriesItems.Remove(series);
 			}
 
 			if (UsedPreviewAxisItems.ContainsKey(series) == true)
 			{
-				List<object> usedMode = UsedPreviewAxisItems[series];
+				List<object> usedItems = UsedPreviewAxisItems[series];
 
-				if (usedMode.Contains(item) == true)
-					usedMode.Remove(item);
+				if (usedItems.Contains(item) == true)
+					usedItems.Remove(item);
 
-				if (usedMode.Count == 0)
+				if (usedItems.Count == 0)
 					UsedPreviewAxisItems.Remove(series);
 			}
 		}
@@ -216,15 +216,15 @@ namespace Infragistics.Controls.Timelines
 
 			foreach (TimelineSeries series in UsedSeriesItems.Keys)
 			{
-				var activeMode = ActiveEntries[series];
-				var dictionary = UsedSeriesItems[series].Where(activeMode.ContainsKey).ToDictionary(item => item, item => activeMode[item]);
+				var activeItems = ActiveEntries[series];
+				var dictionary = UsedSeriesItems[series].Where(activeItems.ContainsKey).ToDictionary(item => item, item => activeItems[item]);
 
 				remainingUsedEntries.Add(series, dictionary);
 			}
 
 			foreach (TimelineSeries series in UsedPreviewAxisItems.Keys)
 			{
-				var activeMode = ActiveEntries[series];
+				var activeItems = ActiveEntries[series];
 
 				if (remainingUsedEntries.ContainsKey(series) == false)
 					remainingUsedEntries.Add(series, new Dictionary<object, EventEntry>());
@@ -233,9 +233,9 @@ namespace Infragistics.Controls.Timelines
 
 				foreach (var item in UsedPreviewAxisItems[series])
 				{
-					if (!dictionary.ContainsKey(item) && activeMode.ContainsKey(item))
+					if (!dictionary.ContainsKey(item) && activeItems.ContainsKey(item))
 					{
-						dictionary.Add(item, activeMode[item]);
+						dictionary.Add(item, activeItems[item]);
 					}
 				}
 			}

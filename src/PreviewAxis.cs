@@ -371,8 +371,8 @@ namespace Infragistics.Controls.Timelines
 		{
 			this.PointsValues = new List<double>();
 			double totalRange = WindowMaximum - WindowMinimum;
-			double itemwidth = this.ActualWidth / 8;
-			this.PointsInterval = totalRange / itemwidth;
+			double itemWidth = this.ActualWidth / 8;
+			this.PointsInterval = totalRange / itemWidth;
 
 			if ( null == this.Timeline.Series )
 				return;
@@ -584,9 +584,9 @@ namespace Infragistics.Controls.Timelines
 				if (i >= j)
 					break;
 	
-				int q = indices[j];
+				int swapped = indices[j];
 				indices[j] = indices[i];
-				indices[i] = q;
+				indices[i] = swapped;
 				j--;
 				i++;
 			}
@@ -681,11 +681,11 @@ namespace Infragistics.Controls.Timelines
 					b = new Rect(positionInfo.rect.Left, split, positionInfo.rect.Width, positionInfo.rect.Bottom - split);
 				}
 								
-				int aindex = pivot - positionInfo.position;
-				int bindex = positionInfo.count - aindex;
+				int aCount = pivot - positionInfo.position;
+				int bCount = positionInfo.count - aCount;
 
 				// Only add the sub-positionInfos that have data in them
-				if (aindex > 0)
+				if (aCount > 0)
 				{
 					double cx = a.Left + 0.5f * a.Width;
 					double cy = a.Top + 0.5f * a.Height;
@@ -698,11 +698,11 @@ namespace Infragistics.Controls.Timelines
 						{
 							rect = a,
 							position = positionInfo.position,
-							count = aindex
+							count = aCount
 						},
 						area);
 				}
-				if (bindex > 0)
+				if (bCount > 0)
 				{
 					double cx = b.Left + 0.5f * b.Width;
 					double cy = b.Top + 0.5f * b.Height;
@@ -714,8 +714,8 @@ namespace Infragistics.Controls.Timelines
 					queue.Enqueue(new PositionInfo()
 						{
 							rect = b,
-							position = positionInfo.position + aindex,
-							count = bindex
+							position = positionInfo.position + aCount,
+							count = bCount
 						},
 						area);
 				}

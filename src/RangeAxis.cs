@@ -579,14 +579,14 @@ namespace Infragistics.Controls.Timelines
 		#region GetMajorTickmarksIntervals
 		internal IEnumerable<double> GetMajorTickMarkIntervals()
 		{
-			Mark majorTickMarkStyle = new Mark();
+			Mark majorTickMark = new Mark();
 			
 			if (this.MajorTickMarkStyle != null)
 			{
-				majorTickMarkStyle.Style = this.MajorTickMarkStyle;
+				majorTickMark.Style = this.MajorTickMarkStyle;
 			}
 
-			double interval = majorTickMarkStyle.Unit != 0 ? majorTickMarkStyle.Unit : this.ActualUnit;
+			double interval = majorTickMark.Unit != 0 ? majorTickMark.Unit : this.ActualUnit;
 
 			return GetIntervals(interval);
 		}
@@ -595,14 +595,14 @@ namespace Infragistics.Controls.Timelines
 		#region GetMinorTickMarkIntervals
 		internal IEnumerable<double> GetMinorTickMarkIntervals()
 		{
-			Mark minorTickMarkStyle = new Mark();
+			Mark minorTickMark = new Mark();
 			if (this.MinorTickMarkStyle != null)
 			{
-				minorTickMarkStyle.Style = this.MinorTickMarkStyle;
+				minorTickMark.Style = this.MinorTickMarkStyle;
 			}
 
-			double interval = minorTickMarkStyle.Unit != 0 ?
-				minorTickMarkStyle.Unit :
+			double interval = minorTickMark.Unit != 0 ?
+				minorTickMark.Unit :
 				this.ActualUnit / 2;
 
 			return GetIntervals(interval);

@@ -48,7 +48,7 @@ namespace Infragistics.Controls.Timelines
 
 		public void Layout(Rect window, IEnumerable<EventTitle> titles)
 		{
-			var orderedList = titles.OrderBy<EventTitle, double>(el => el.EventEntry.TimeValue);
+			var orderedList = titles.OrderBy<EventTitle, double>(title => title.EventEntry.TimeValue);
 			elements = new List<EventTitle>(orderedList);
 
 			XamTimeline timeline = TitlesPanel.Timeline;
@@ -243,9 +243,9 @@ namespace Infragistics.Controls.Timelines
 					Canvas.SetTop(title, positionRect.Top);
 
 					title.LayoutVisible = true;
-					var se = new Rect(positionRect.Left, positionRect.Top, title.DesiredSize.Width, title.DesiredSize.Height);
+					var titleRect = new Rect(positionRect.Left, positionRect.Top, title.DesiredSize.Width, title.DesiredSize.Height);
 
-					title.Arrange(se);
+					title.Arrange(titleRect);
 
 					if (title.EventEntry.Control != null)
 					{

@@ -1106,9 +1106,9 @@ namespace Infragistics.Controls.Timelines
         {
             EventEntry result = null;
             double currentDiff = Double.MaxValue;
-            foreach (EventEntry i in this.Axis.VisibleEntries)
+            foreach (EventEntry entry in this.Axis.VisibleEntries)
             {
-                double tempDiff = time - i.TimeValue;
+                double tempDiff = time - entry.TimeValue;
                 if (tempDiff < 0)
                 {
                     tempDiff = -tempDiff;
@@ -1116,7 +1116,7 @@ namespace Infragistics.Controls.Timelines
                 if (currentDiff > tempDiff)
                 {
                     currentDiff = tempDiff;
-                    result = i;
+                    result = entry;
                 }
             }
             return result;

@@ -88,12 +88,12 @@ namespace Infragistics.Controls.Timelines
 			Point mousePoint = this.LastInput.DocMousePosition;
 
 			double position = Timeline.Axis.GetWindowBasedPixelValue(mousePoint.X);
-			double val = this.GetClosestEntryTime(position);
-			if (Timeline.Axis.IsPointVisible(val))
+			double closestTime = this.GetClosestEntryTime(position);
+			if (Timeline.Axis.IsPointVisible(closestTime))
 			{
 				// if we have entries set the value to be the closest entry time
-				if (Timeline.Axis.SelectedTimeValue != val)
-					Timeline.Axis.SelectedTimeValue = val;
+				if (Timeline.Axis.SelectedTimeValue != closestTime)
+					Timeline.Axis.SelectedTimeValue = closestTime;
 
 				return;
 			}
@@ -130,11 +130,11 @@ namespace Infragistics.Controls.Timelines
 
             foreach (EventEntry entry in Timeline.Axis.VisibleEntries)
             {
-				double d = Math.Abs(time - entry.TimeValue);
+				double distance = Math.Abs(time - entry.TimeValue);
 
-                if (delta > d)
+                if (delta > distance)
                 {
-                    delta = d;
+                    delta = distance;
 					value = entry.TimeValue;
                 }
             }

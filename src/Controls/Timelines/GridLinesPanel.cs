@@ -52,19 +52,19 @@ namespace Infragistics.Controls.Timelines
 		{
 			if (Timeline == null) { return finalSize; }
 
-			double minLeft = 0;
+			double top = 0;
 			double left = 0;
-			double right = 0;
+			double width = 0;
 			double availableHeight = finalSize.Height;
 
 			var axis = Timeline.Axis;
 
 			foreach (Mark mark in Children)
 			{
-				right = mark.DesiredSize.Width;
-				left = axis.GetWindowBasedPosition(mark.MarkValue) - right / 2;
+				width = mark.DesiredSize.Width;
+				left = axis.GetWindowBasedPosition(mark.MarkValue) - width / 2;
 
-				mark.Arrange(new Rect(left, minLeft, right, availableHeight));
+				mark.Arrange(new Rect(left, top, width, availableHeight));
 			}
 
 			return finalSize;

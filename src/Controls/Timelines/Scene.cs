@@ -246,14 +246,14 @@ namespace Infragistics.Controls.Timelines
 				return false;
 			}
 
-			AxisThumb controller = Axis.Thumb;
+			AxisThumb thumb = Axis.Thumb;
 
-			if (controller == null)
+			if (thumb == null)
 			{
 				return false;
 			}
 
-			var thumbBounds = controller.Bounds;
+			var thumbBounds = thumb.Bounds;
 
 			if ((thumbBounds.Right < 0) || (thumbBounds.Left > Axis.ActualWidth))
 			{
@@ -330,8 +330,8 @@ namespace Infragistics.Controls.Timelines
 				}
 			}
 
-			var EventDetails = entry.EventDetails;
-			EventDetails.SetProperties(entry, Axis);
+			var eventDetails = entry.EventDetails;
+			eventDetails.SetProperties(entry, Axis);
 
 			Panel panel;
 
@@ -346,10 +346,10 @@ namespace Infragistics.Controls.Timelines
 				panel = TitlesPanelBottomOrRight;
 			}
 
-			EventDetails.Height = panel.ActualHeight;
-			EventDetails.MaxWidth = panel.ActualWidth;
+			eventDetails.Height = panel.ActualHeight;
+			eventDetails.MaxWidth = panel.ActualWidth;
 
-			EventDetails.EnsureLocation();
+			eventDetails.EnsureLocation();
 		}
 
 		private void AddEventEntries()
