@@ -43,7 +43,7 @@ namespace Infragistics.Controls.Timelines
 		{
 			get
 			{
-				return (object)GetValue(TimeProperty);
+				return GetValue(TimeProperty);
 			}
 			set
 			{
@@ -89,7 +89,7 @@ namespace Infragistics.Controls.Timelines
 		{
 			get
 			{
-				return (object)GetValue(DurationProperty);
+				return GetValue(DurationProperty);
 			}
 			set
 			{
@@ -136,7 +136,7 @@ namespace Infragistics.Controls.Timelines
 		{
 			get
 			{
-				return (object)GetValue(TitleProperty);
+				return GetValue(TitleProperty);
 			}
 			set
 			{
@@ -173,7 +173,7 @@ namespace Infragistics.Controls.Timelines
 		{
 			get
 			{
-				return (object)GetValue(DetailsProperty);
+				return GetValue(DetailsProperty);
 			}
 			set
 			{
@@ -589,15 +589,10 @@ namespace Infragistics.Controls.Timelines
 				end.DataContext = this.EventEntry.EndTimeObject;
 				end.SetFormatting(this.Axis);
 
-				object o = new string[] { 
-					start.FormattedText,
-					end.FormattedText
-				};
-
 				this.SetBinding(EventControl.FormattedTextProperty, new Binding()
 				{
 					Converter = new SpanStringFormatConverter(),
-					Source = o,
+					Source = new string[] { start.FormattedText, end.FormattedText },
 					ConverterParameter = this.SpanStringFormat
 
 				}

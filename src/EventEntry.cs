@@ -68,7 +68,7 @@ namespace Infragistics.Controls.Timelines
         {
             get
             {
-                return (object)GetValue(TitleProperty);
+                return GetValue(TitleProperty);
             }
             set
             {
@@ -99,7 +99,7 @@ namespace Infragistics.Controls.Timelines
         {
             get
             {
-                return (object)GetValue(DetailsProperty);
+                return GetValue(DetailsProperty);
             }
             set
             {
@@ -130,7 +130,7 @@ namespace Infragistics.Controls.Timelines
         {
             get
             {
-                return (object)GetValue(ToolTipProperty);
+                return GetValue(ToolTipProperty);
             }
             set
             {
@@ -466,7 +466,7 @@ namespace Infragistics.Controls.Timelines
         {
             if (Series != null)
             {
-                XamTimeline timeline = Series.Timeline as XamTimeline;
+                XamTimeline timeline = Series.Timeline;
                 if (timeline != null && timeline.Initialized)
                     timeline.EntryChanged(this);
             }

@@ -371,8 +371,8 @@ namespace Infragistics.Controls.Timelines
 		{
 			this.PointsValues = new List<double>();
 			double totalRange = WindowMaximum - WindowMinimum;
-			double itemWidth = this.ActualWidth / 8;
-			this.PointsInterval = totalRange / itemWidth;
+			double pointsCount = this.ActualWidth / TimelineSeriesCollection.EventPointWidth;
+			this.PointsInterval = totalRange / pointsCount;
 
 			if ( null == this.Timeline.Series )
 				return;

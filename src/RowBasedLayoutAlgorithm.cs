@@ -224,8 +224,7 @@ namespace Infragistics.Controls.Timelines
 			{
 				if (elementRow[i] != -1)
 				{
-					double yi = rowTops[elementRow[i]];
-					elementRect[i].Y = yi;
+					elementRect[i].Y = rowTops[elementRow[i]];
 				}
 			}
 		}

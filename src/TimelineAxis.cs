@@ -1035,7 +1035,7 @@ namespace Infragistics.Controls.Timelines
 
 			try
 			{
-                point = Thumb.TransformToVisual(Timeline.DetailsCanvas as Visual).Transform(point);
+                point = Thumb.TransformToVisual(Timeline.DetailsCanvas).Transform(point);
 			}
 			catch (Exception)
 			{

@@ -322,8 +322,7 @@ namespace Infragistics.Controls.Timelines
             }
             ItemType = null;
 
-            IEnumerable ie = DataSource as IEnumerable;
-            if (!IsValidDataSource || ie == null)
+            if (!IsValidDataSource || !(DataSource is IEnumerable))
             {
                 return;
             }

@@ -273,14 +273,14 @@ namespace Infragistics.Controls.Timelines
 							double time = 0;
 							if (series.FastTimeColumn != null)
 							{
-								time = ((IList<double>)series.FastTimeColumn)[i];
+								time = series.FastTimeColumn[i];
 							}
 
-							double endTime = (double)time;
+							double endTime = time;
 
 							if (series.FastDurationColumn != null)
 							{
-								endTime = (double)time + ((IList<double>)series.FastDurationColumn)[i];
+								endTime = time + series.FastDurationColumn[i];
 							}
 
 							EventEntry entry = null;
@@ -410,10 +410,10 @@ namespace Infragistics.Controls.Timelines
 								double time = 0;
 								if (series.FastTimeColumn != null)
 								{
-									time = ((IList<double>)series.FastTimeColumn)[i];
+									time = series.FastTimeColumn[i];
 								}
 
-								double endTime = time + ((IList<double>)series.FastDurationColumn)[i];
+								double endTime = time + series.FastDurationColumn[i];
 
 								if (time == endTime)
 								{

@@ -281,7 +281,7 @@ namespace Infragistics.Controls.Timelines
 		[TypeConverter(typeof(Infragistics.ObjectConverter))]
         public object Title
         {
-            get { return (object)GetValue(TitleProperty); }
+            get { return GetValue(TitleProperty); }
             set { SetValue(TitleProperty, value); }
         }
         #endregion Title
@@ -345,7 +345,7 @@ namespace Infragistics.Controls.Timelines
 		[TypeConverter(typeof(Infragistics.ObjectConverter))]
         public object LegendTitle
         {
-            get { return (object)GetValue(LegendTitleProperty); }
+            get { return GetValue(LegendTitleProperty); }
             set { SetValue(LegendTitleProperty, value); }
         }
         #endregion LegendTitle
@@ -869,7 +869,7 @@ namespace Infragistics.Controls.Timelines
                 TextBlock textBlock = new TextBlock();
                 textBlock.Text = SR.GetString("Error_Zoombar_Reference");
                 textBlock.TextWrapping = TextWrapping.Wrap;
-                textBlock.VerticalAlignment = VerticalAlignment.Center; ;
+                textBlock.VerticalAlignment = VerticalAlignment.Center;
                 ZoombarPanel.Children.Add(textBlock);
             }
         }
@@ -887,8 +887,7 @@ namespace Infragistics.Controls.Timelines
                 {
                     if (dataType != series.DataType)
                     {
-                        string msg = SR.GetString("Error_DifferentDataTypes");
-                        ErrorMessage(new ArgumentException(msg));
+                        ErrorMessage(new ArgumentException(SR.GetString("Error_DifferentDataTypes")));
                         return;
                     }
                 }
@@ -1077,8 +1076,7 @@ namespace Infragistics.Controls.Timelines
             {
                 if (series.Visibility == Visibility.Visible)
                 {
-                    IList<EventEntry> seriesEntries = series.GetEntries(time);
-                    result.AddRange(seriesEntries);
+                    result.AddRange(series.GetEntries(time));
                 }
             }
             return result;
@@ -1108,14 +1106,14 @@ namespace Infragistics.Controls.Timelines
             double currentDiff = Double.MaxValue;
             foreach (EventEntry entry in this.Axis.VisibleEntries)
             {
-                double tempDiff = time - entry.TimeValue;
-                if (tempDiff < 0)
+                double diff = time - entry.TimeValue;
+                if (diff < 0)
                 {
-                    tempDiff = -tempDiff;
+                    diff = -diff;
                 }
-                if (currentDiff > tempDiff)
+                if (currentDiff > diff)
                 {
-                    currentDiff = tempDiff;
+                    currentDiff = diff;
                     result = entry;
                 }
             }
@@ -1129,11 +1127,7 @@ namespace Infragistics.Controls.Timelines
         /// <returns>An IList with the Entries</returns>
         public EventEntry GetClosestEntry(DateTime time)
         {
-            EventEntry result = null;
-            double timeValue = DateTimeHelper.ToDouble(time);
-
-            result = GetClosestEntry(timeValue);
-            return result;
+            return GetClosestEntry(DateTimeHelper.ToDouble(time));
         }
 
         #endregion GetEntries

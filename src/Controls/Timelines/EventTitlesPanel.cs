@@ -200,8 +200,7 @@ namespace Infragistics.Controls.Timelines
 			line.Y1 = y1;
 			line.Y2 = y2;
 
-			Rect finalRect1 = new Rect(new Point(0, 0), size);
-			line.Arrange(finalRect1);
+			line.Arrange(new Rect(new Point(0, 0), size));
 		}
 	}
 }
