@@ -86,7 +86,7 @@ namespace Infragistics.Controls.Timelines
 
 		#region Methods
 
-		#region GetSeries
+		#region GetEntry
 		public EventEntry GetEntry(TimelineSeries series, object item)
 		{
 			if (ActiveEntries.ContainsKey(series) == true)
@@ -98,7 +98,7 @@ namespace Infragistics.Controls.Timelines
 			return null;
 		}
 
-		#endregion GetSeries
+		#endregion GetEntry
 
 		#region AddSeriesEntry
 

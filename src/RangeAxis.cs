@@ -576,7 +576,7 @@ namespace Infragistics.Controls.Timelines
 		}
 		#endregion SetLabelProperties
 
-		#region GetMajorTickmarksIntervals
+		#region GetMajorTickMarkIntervals
 		internal IEnumerable<double> GetMajorTickMarkIntervals()
 		{
 			Mark majorTickMark = new Mark();
@@ -590,7 +590,7 @@ namespace Infragistics.Controls.Timelines
 
 			return GetIntervals(interval);
 		}
-		#endregion GetMajorTickmarksIntervals
+		#endregion GetMajorTickMarkIntervals
 
 		#region GetMinorTickMarkIntervals
 		internal IEnumerable<double> GetMinorTickMarkIntervals()

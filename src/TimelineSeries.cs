@@ -166,7 +166,7 @@ namespace Infragistics.Controls.Timelines
 
         #endregion // EventPointStyle Property
 
-        #region EventSpanTopStyle Property
+        #region EventSpanStyle Property
 
         /// <summary>
         /// Identifies the <see cref="EventSpanStyle"/> dependency property

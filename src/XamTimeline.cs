@@ -36,7 +36,7 @@ namespace Infragistics.Controls.Timelines
     [StyleTypedProperty(Property = "EventDetailsBottomStyle", StyleTargetType = typeof(EventDetails))]
     [StyleTypedProperty(Property = "MessageControlStyle", StyleTargetType = typeof(MessageControl))]
 
-    #endregion Control Attributes Collection
+    #endregion Control Attributes
 
     [LicenseProvider(typeof(UltraLicenseProvider))]
     [UltraLicense("XamTimeline", UltraLicenseAttribute.WpfProductType.XamTimeline)]
@@ -52,7 +52,7 @@ namespace Infragistics.Controls.Timelines
         private const int VerticalPreviewMargin = 2;
         private const int DefaultZoombarHeight = 70;
 
-        #endregion Constants Collection
+        #endregion Constants
 
         #region Members
 
@@ -64,7 +64,7 @@ namespace Infragistics.Controls.Timelines
         private Panel _zoombarPanel;
         private MessageControl _messageControl;
         private bool _exceptionOccurred;
-        #endregion Members Collection
+        #endregion Members
 
         #region Dependency Properties
 
@@ -567,7 +567,7 @@ namespace Infragistics.Controls.Timelines
         }
 
         #endregion EventTitleLayoutSettings        
-        #endregion Dependency Properties Collection
+        #endregion Dependency Properties
 
         #region Public Properties
 
@@ -585,7 +585,7 @@ namespace Infragistics.Controls.Timelines
             }
         }       
        #endregion Zoombar        
-        #endregion Public Properties Collection
+        #endregion Public Properties
 
         #region Private Properties
 
@@ -698,7 +698,7 @@ namespace Infragistics.Controls.Timelines
                 _messageControl = value;
             }
         }        
-		#endregion MessageControl Collection
+		#endregion MessageControl
 		
 		#region ExceptionOccurred
 
@@ -715,7 +715,7 @@ namespace Infragistics.Controls.Timelines
         }       
 
 		#endregion ExceptionOccurred
-		#endregion Private Properties Collection
+		#endregion Private Properties
 
 		#region Methods
 
@@ -809,7 +809,7 @@ namespace Infragistics.Controls.Timelines
         {
              SeriesChanged();
         }
-        #endregion Internal Collection
+        #endregion Internal
 
         #region Private
 
@@ -833,7 +833,7 @@ namespace Infragistics.Controls.Timelines
             }
         }
 
-        #endregion Private Methods
+        #endregion Private
 
 		#region Public
 
@@ -928,7 +928,7 @@ namespace Infragistics.Controls.Timelines
 
 		#endregion Zoombar_ZoomChanged
 		#endregion Event Handlers        
-        #endregion Methods Collection     
+        #endregion Methods
 
         #region Static Methods
 
@@ -939,7 +939,7 @@ namespace Infragistics.Controls.Timelines
             (d as XamTimeline).ArrangeElements();
         }
 		#endregion OnEntryStylePropertyChanged
-        #endregion Static Methods Collection 
+        #endregion Static Methods
 
         #region Constructors
 
@@ -965,7 +965,7 @@ namespace Infragistics.Controls.Timelines
         }
 
 		#endregion Static Constructor
-		#endregion Constructors Collection
+		#endregion Constructors
 
         #region Events
 
@@ -1054,7 +1054,7 @@ namespace Infragistics.Controls.Timelines
 
         #endregion MeasureOverride
 
-        #endregion Overrides Methods Collection
+        #endregion Overrides
 
         #region Public
 
@@ -1130,11 +1130,11 @@ namespace Infragistics.Controls.Timelines
             return GetClosestEntry(DateTimeHelper.ToDouble(time));
         }
 
-        #endregion GetEntries
+        #endregion GetClosestEntry
 
-        #endregion Public Methods Collection       
+        #endregion Public
   
-        #endregion Events Collection     
+        #endregion Events
 
 
         #region ResourceManagement
