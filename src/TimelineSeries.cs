@@ -233,19 +233,19 @@ namespace Infragistics.Controls.Timelines
                 // for a shortcut we allow the first mapping to not be specified
                 // however the Time column is only allowed to be implied in
                 // this one case
-                string[] one = mappings[0].Split(new char[] { '=' });
-                if (one.Length == 1)
+                string[] pair = mappings[0].Split(new char[] { '=' });
+                if (pair.Length == 1)
                 {
-                    one = new string[2];
-                    one[0] = "Time";
-                    one[1] = mappings[0];
+                    pair = new string[2];
+                    pair[0] = "Time";
+                    pair[1] = mappings[0];
                 }
-                else if (one.Length != 2)
+                else if (pair.Length != 2)
                 {
                     throw new InvalidOperationException("Bad format");
                 }
-                _bindProperties[0] = one[0].Trim();
-                _bindColumns[0] = one[1].Trim();
+                _bindProperties[0] = pair[0].Trim();
+                _bindColumns[0] = pair[1].Trim();
                 _bindParams.Add(_bindProperties[0], _bindColumns[0]);
                 return;
             }

@@ -360,15 +360,15 @@ namespace Infragistics.Controls.Timelines
 				return;
 			}
 
-			var topLabeledEntries = new List<EventTitle>();
-			var bottomLabeledEntries = new List<EventTitle>();
+			var topTitles = new List<EventTitle>();
+			var bottomTitles = new List<EventTitle>();
 
 			foreach (EventEntry entry in Timeline.Series.TopTitles)
 			{
 				var eventTitle = AddEventTitle(entry);
 				if (eventTitle != null)
 				{
-					topLabeledEntries.Add(eventTitle);
+					topTitles.Add(eventTitle);
 				}
 			}
 
@@ -377,13 +377,13 @@ namespace Infragistics.Controls.Timelines
 				var eventTitle = AddEventTitle(entry);
 				if (eventTitle != null)
 				{
-					bottomLabeledEntries.Add(eventTitle);
+					bottomTitles.Add(eventTitle);
 				}
 			}
 
 			// Now set the new contents
-			TitlesPanelTopOrLeft.SwitchElements(topLabeledEntries);
-			TitlesPanelBottomOrRight.SwitchElements(bottomLabeledEntries);
+			TitlesPanelTopOrLeft.SwitchElements(topTitles);
+			TitlesPanelBottomOrRight.SwitchElements(bottomTitles);
 		}
 
 		private EventTitle AddEventTitle(EventEntry entry)

@@ -141,11 +141,11 @@ namespace Infragistics.Controls.Timelines
 					item.Style = this.LegendItemStyle;
 				}
 
-				object tempTitle = series.Title;
-				if (tempTitle == null) { tempTitle = global::SR.GetString("Series") + i; }
-				else if (string.IsNullOrEmpty(tempTitle as string)) { tempTitle = global::SR.GetString("Series") + i; }
+				object title = series.Title;
+				if (title == null) { title = global::SR.GetString("Series") + i; }
+				else if (string.IsNullOrEmpty(title as string)) { title = global::SR.GetString("Series") + i; }
 
-				item.Content = tempTitle;
+				item.Content = title;
 
 				LegendItemsArea.Children.Add(item);
 			}
