@@ -147,7 +147,7 @@ namespace Infragistics.Controls.Timelines
 		/// </summary>
         public bool Contains( double value )
         {
-			return this.Minimum <= value && value <= this.Maximum;
+			return this.HasData && this.Minimum <= value && value <= this.Maximum;
         }
 
 		/// <summary>
@@ -155,7 +155,7 @@ namespace Infragistics.Controls.Timelines
 		/// </summary>
         public bool Contains( DataRange range )
         {
-			return this.Minimum <= range.Minimum && range.Maximum <= this.Maximum;
+			return this.HasData && range.HasData && this.Minimum <= range.Minimum && range.Maximum <= this.Maximum;
         }
 
 		/// <summary>

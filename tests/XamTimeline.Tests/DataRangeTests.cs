@@ -35,6 +35,9 @@ namespace XamTimeline.Tests
 			Assert.False(range.Contains(10.5));
 			Assert.True(range.Contains(new DataRange(0, 10)));
 			Assert.False(range.Contains(new DataRange(5, 11)));
+			Assert.False(NoData.Contains(0d));
+			Assert.False(NoData.Contains(new DataRange(0, 0)));
+			Assert.False(range.Contains(NoData));
 		}
 
 		[Fact]
