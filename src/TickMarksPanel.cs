@@ -82,6 +82,7 @@ namespace Infragistics.Controls.Timelines
 			double y = 0;
 			double tickMarkWidth = 0;
 			double tickMarkHeight = 0;
+			double maxHeight = 0;
 
 			RangeAxis axis = this.AxisPane.Axis;
 			if (axis == null || axis.Timeline == null || !axis.IsValid)
@@ -94,6 +95,7 @@ namespace Infragistics.Controls.Timelines
 			{
 				tickMarkWidth = child.DesiredSize.Width;
 				tickMarkHeight = child.DesiredSize.Height;
+				maxHeight = Math.Max(maxHeight, tickMarkHeight);
 
 				y = (finalSize.Height - tickMarkHeight) / 2.0;
 				x = axis.GetWindowBasedPosition(child.MarkValue) - tickMarkWidth / 2.0;
@@ -102,7 +104,7 @@ namespace Infragistics.Controls.Timelines
 				child.Arrange(new Rect(x, y, tickMarkWidth, tickMarkHeight));
 			}
 
-			finalSize.Height = tickMarkHeight;
+			finalSize.Height = maxHeight;
 			return finalSize;
 
 		}

@@ -126,7 +126,7 @@ namespace Infragistics.Controls.Timelines
 
 					if (this.Position == Position.BottomOrRight)
 					{
-						top = this.ActualHeight - eventTitle.DesiredSize.Height;
+						top = finalSize.Height - eventTitle.DesiredSize.Height;
 					}
 
 					Canvas.SetTop(eventTitle, top);
