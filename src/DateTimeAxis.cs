@@ -587,7 +587,7 @@ namespace Infragistics.Controls.Timelines
 				DateTime value = val;
 
 				for (DateTime time = new DateTime(val.Year, 1, 1, 0, 0, 0);
-					 time < val;
+					 time <= val;
 					 time = time.AddMonths((int)intervalSize))
 				{
 					value = time;
