@@ -18,10 +18,10 @@ namespace Infragistics.Controls.Timelines
     /// <summary>
     /// Represents a grouping of events with specific formatting characteristics.
     /// </summary>
-	[StyleTypedProperty(Property = "DetailsStyle", StyleTargetType = typeof(EventDetails))]
-	[StyleTypedProperty(Property = "TitleStyle", StyleTargetType = typeof(EventTitle))]
-	[StyleTypedProperty(Property = "SpanTopStyle", StyleTargetType = typeof(EventSpan))]
-	[StyleTypedProperty(Property = "PointStyle", StyleTargetType = typeof(EventPoint))]
+	[StyleTypedProperty(Property = "EventDetailsStyle", StyleTargetType = typeof(EventDetails))]
+	[StyleTypedProperty(Property = "EventTitleStyle", StyleTargetType = typeof(EventTitle))]
+	[StyleTypedProperty(Property = "EventSpanStyle", StyleTargetType = typeof(EventSpan))]
+	[StyleTypedProperty(Property = "EventPointStyle", StyleTargetType = typeof(EventPoint))]
 	[StyleTypedProperty(Property = "LegendItemStyle", StyleTargetType = typeof(LegendItem))]
     [ContentProperty("Entries")]
     [DesignTimeVisible(false)]
@@ -362,7 +362,10 @@ namespace Infragistics.Controls.Timelines
             FastItemsSource.DeregisterColumn(FastTimeColumn);
             FastItemsSource.DeregisterColumn(FastDurationColumn);
             FastTimeColumn = FastDurationColumn = null;
+            FastItemsSource.Detach();
             FastItemsSource = null;
+            _fastSourceMinValue = double.NaN;
+            _fastSourceMaxValue = double.NaN;
         }
 
         private void FastItemsSource_ItemsSourceChanged(object sender, FastItemsSourceEventArgs e)
@@ -598,7 +601,7 @@ namespace Infragistics.Controls.Timelines
                 {
                     for (int i = 0; i < FastItemsSource.Count; i++)
                     {
-                        if (this.FastTimeColumn[i] == time)
+                        if ((this.FastTimeColumn != null ? this.FastTimeColumn[i] : 0) == time)
                         {
                             EventEntry entry = CreateEntry(FastItemsSource[i]);
                             entries.Add(entry);
@@ -733,7 +736,6 @@ namespace Infragistics.Controls.Timelines
             switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Add:
-                case NotifyCollectionChangedAction.Replace:
                     foreach (EventEntry item in e.NewItems)
                     {
                         if (item.Parent == null)
@@ -747,6 +749,7 @@ namespace Infragistics.Controls.Timelines
                     break;
 
                 case NotifyCollectionChangedAction.Remove:
+                case NotifyCollectionChangedAction.Replace:
                     foreach (EventEntry item in e.OldItems)
                     {
                         if (logicalChildren.Contains(item))
@@ -754,6 +757,10 @@ namespace Infragistics.Controls.Timelines
                             this.RemoveLogicalChild(item);
                             logicalChildren.Remove(item);
                         }
+                    }
+                    if (e.Action == NotifyCollectionChangedAction.Replace)
+                    {
+                        goto case NotifyCollectionChangedAction.Add;
                     }
                     break;
 
